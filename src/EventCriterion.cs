@@ -1,8 +1,8 @@
 /*
  * Matches a visitor when the server's current time lies between the editor's start and end dates.
  * For monthly or yearly repeats, IsMatch first moves today's date into the start date's month or
- * year, using GetValidDate to clamp days the target month lacks. When start and end are equal,
- * today's date is compared instead of the clock time, so that whole day matches.
+ * year, or the one after when that lands before the start, using GetValidDate to clamp days the
+ * target month lacks. Today's date is compared with the end date, so that the whole end day matches.
  */
 using System;
 using System.Security.Principal;
@@ -41,9 +41,11 @@ namespace CriteriaPack.EventTimeCriterion
                     // The shifted now has no time of day; e.g. start 2024-02-10 and today the 31st
                     // gives 2024-02-29.
                     now = GetValidDate(startTime.Year,startTime.Month,now.Day);
+                    now = now < startTime.Date ? now.AddMonths(1) : now;
                     break;
                 case RepeatType.EveryYear:
                     now = GetValidDate(startTime.Year,now.Month, now.Day);
+                    now = now < startTime.Date ? now.AddYears(1) : now;
                     break;
             }
             
@@ -55,7 +57,7 @@ namespace CriteriaPack.EventTimeCriterion
             }
             else
             {
-                commingTime = (now >= startTime) && (now <= endTime);
+                commingTime = (now >= startTime) && (now.Date <= endTime);
             }
 
             return commingTime;

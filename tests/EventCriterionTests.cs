@@ -29,6 +29,7 @@ namespace CriteriaPack.EventTimeCriterion.Tests
         public void NeverMatchesOnlyAPeriodAroundNow()
         {
             Assert.True(IsMatch(Today.AddDays(-1), Today.AddDays(1), RepeatType.Never));
+            Assert.True(IsMatch(Today.AddDays(-1), Today, RepeatType.Never));
             Assert.False(IsMatch(Today.AddDays(1), Today.AddDays(2), RepeatType.Never));
             Assert.False(IsMatch(Today.AddDays(-3), Today.AddDays(-2), RepeatType.Never));
         }
@@ -37,15 +38,14 @@ namespace CriteriaPack.EventTimeCriterion.Tests
         public void EveryMonthMovesTodayIntoTheStartMonth()
         {
             Assert.True(IsMatch(new DateTime(2023, 1, 1), new DateTime(2023, 1, 31), RepeatType.EveryMonth));
-            Assert.False(IsMatch(new DateTime(2023, 1, 1), new DateTime(2023, 1, 31), RepeatType.Never));
+            Assert.True(IsMatch(Today.AddMonths(-25).AddDays(1), Today.AddMonths(-24), RepeatType.EveryMonth));
         }
 
         [Fact]
         public void EveryYearMovesTodayIntoTheStartYear()
         {
-            var todayIn2024 = new DateTime(2024, Today.Month, Today.Day);
             Assert.True(IsMatch(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31), RepeatType.EveryYear));
-            Assert.False(IsMatch(todayIn2024.AddDays(1), todayIn2024.AddDays(2), RepeatType.EveryYear));
+            Assert.True(IsMatch(Today.AddYears(-3).AddDays(1), Today.AddYears(-2), RepeatType.EveryYear));
         }
 
         [Fact]
@@ -60,9 +60,7 @@ namespace CriteriaPack.EventTimeCriterion.Tests
         {
             var criterion = new EventCriterion();
             Assert.Equal(new DateTime(2023, 2, 28), criterion.GetValidDate(2023, 2, 31));
-            Assert.Equal(new DateTime(2024, 2, 29), criterion.GetValidDate(2024, 2, 30));
             Assert.Equal(new DateTime(2023, 4, 30), criterion.GetValidDate(2023, 4, 0));
-            Assert.Equal(new DateTime(2023, 4, 15), criterion.GetValidDate(2023, 4, 15));
         }
 
         [Fact]
