@@ -33,7 +33,7 @@ namespace CriteriaPack.EventTimeCriterion
             var now = _currentTimeProvider.GetNow(httpContext.Request);
 
             var repeatType = Model.RepeatType;
-            var commingTime = false;
+            var isMatch = false;
 
             switch (repeatType)
             {
@@ -53,14 +53,14 @@ namespace CriteriaPack.EventTimeCriterion
             {
                 // E.g. start and end both 2024-03-05, now 14:30 that day: now is past start and
                 // its date equals end, so it matches.
-                commingTime = (now >= startTime) && GetValidDate(now.Year, now.Month, now.Day) <= endTime ;
+                isMatch = (now >= startTime) && GetValidDate(now.Year, now.Month, now.Day) <= endTime ;
             }
             else
             {
-                commingTime = (now >= startTime) && (now.Date <= endTime);
+                isMatch = (now >= startTime) && (now.Date <= endTime);
             }
 
-            return commingTime;
+            return isMatch;
         }
 
         public DateTime GetValidDate(int year, int month, int day)
