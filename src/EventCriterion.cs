@@ -32,10 +32,9 @@ namespace CriteriaPack.EventTimeCriterion
 
             var now = _currentTimeProvider.GetNow(httpContext.Request);
 
-            var repeatType = Model.RepeatType;
             var isMatch = false;
 
-            switch (repeatType)
+            switch (Model.RepeatType)
             {
                 case RepeatType.EveryMonth:
                     // The shifted now has no time of day; e.g. start 2024-02-10 and today the 31st
